@@ -2,12 +2,18 @@
 // starts in scene 0 and reads one command a line from standard input.
 using System;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
+    static Editor inspector;
+
     public static void Main(string[] args)
     {
         if (args.Length > 0)
@@ -76,6 +82,24 @@ public static class Program
                     if (o.transform.parent == null)
                         Look(o.transform, "");
                 break;
+            case "create":
+                Create(rest);
+                break;
+            case "inspect":
+                Inspect(rest);
+                break;
+            case "pick":
+                string[] control = rest.Split(' ', 2);
+                if (inspector == null)
+                    Console.WriteLine("no inspector open");
+                else if (control.Length == 2 && int.TryParse(control[0], out int number))
+                {
+                    Engine.SetControl(number, control[1]);
+                    Engine.Draw(inspector);
+                }
+                else
+                    Console.WriteLine("unknown control " + rest);
+                break;
             case "":
                 break;
             default:
@@ -102,6 +126,46 @@ public static class Program
             Engine.SetMouse(cam.WorldToScreenPoint(new Vector3(x, y)), action == "press", action != "release", action == "release");
             Engine.Frame();
         }
+    }
+
+    /// <summary>
+    /// Makes an asset of the type whose Create menu entry is menuName, named by its fileName.
+    /// </summary>
+    static void Create(string menuName)
+    {
+        foreach (Type type in typeof(ShapeInfo).Assembly.GetTypes())
+        {
+            CreateAssetMenuAttribute entry = type.GetCustomAttribute<CreateAssetMenuAttribute>();
+            if (entry == null || entry.menuName != menuName)
+                continue;
+            Object asset = ScriptableObject.CreateInstance(type);
+            asset.name = entry.fileName;
+            for (int i = 1; Engine.assets.Exists(a => a.name == asset.name); i++)
+                asset.name = entry.fileName + " " + i;
+            Engine.assets.Add(asset);
+            Console.WriteLine("Created " + asset.name);
+            return;
+        }
+        Console.WriteLine("unknown menu " + menuName);
+    }
+
+    /// <summary>
+    /// Opens the [CustomEditor] of the named asset's type: OnEnable, then draws it.
+    /// </summary>
+    static void Inspect(string name)
+    {
+        Object asset = Engine.assets.Find(a => a.name == name);
+        Type editorType = typeof(ComplexShapeInfoCustomEditor).Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttributesData().Any(a =>
+            a.AttributeType == typeof(CustomEditor) && (Type)a.ConstructorArguments[0].Value == asset?.GetType()));
+        if (editorType == null)
+        {
+            Console.WriteLine("no inspector for " + name);
+            return;
+        }
+        inspector = (Editor)ScriptableObject.CreateInstance(editorType);
+        inspector.target = asset;
+        editorType.GetMethod("OnEnable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(inspector, null);
+        Engine.Draw(inspector);
     }
 
     static string Show(float number)
