@@ -123,7 +123,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TargetIsNotCompleteWithAWrongDirectionOrAMissingOrExtraShape()
+    public void TargetNeedsEveryShapeInItsDirectionButASquareInAny()
     {
         Load("Level1");
         Place("Triangle", 1, Shape.Direction.Left);
@@ -138,12 +138,7 @@ public class GameTests
         Place("Square", 4, Shape.Direction.Right);
         Run("click Confirm");
         Assert.Equal(0, Get<ScoreScript>("Score").GetScore());
-    }
-
-    [Fact]
-    public void SquareDirectionIsNotChecked()
-    {
-        Load("Level1");
+        Run("click Clear");
         Place("Triangle", 1, Shape.Direction.Up);
         Place("Square", 4, Shape.Direction.Left);
         Run("click Confirm");

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<GameObject> toDestroy = new List<GameObject>();
         static readonly List<(int index, string name, Action build)> scenes = new List<(int, string, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static (int index, string name, Action build)? sceneToLoad;
@@ -74,15 +75,23 @@ namespace UnityEngine
             {
                 fixedClock += Time.fixedDeltaTime;
                 foreach (MonoBehaviour script in Scripts())
-                    Call(script, "FixedUpdate");
+                    if (script.started)
+                        Call(script, "FixedUpdate");
             }
             foreach (MonoBehaviour script in Scripts())
-                Call(script, "Update");
+                if (script.started)
+                    Call(script, "Update");
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
                 if (coroutine.resumeFrame <= frame && coroutine.resumeAt <= clock + 1e-9)
                     Resume(coroutine);
             }
+            foreach (GameObject o in toDestroy)
+            {
+                o.transform.parent = null;
+                MarkDestroyed(o.transform);
+            }
+            toDestroy.Clear();
             objects.RemoveAll(o => o.destroyed);
             coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
             Input.mouseDown = Input.mouseHeld = Input.mouseUp = false;
@@ -134,10 +143,7 @@ namespace UnityEngine
         internal static void Destroy(Object obj)
         {
             if (obj is GameObject o)
-            {
-                o.transform.parent = null;
-                MarkDestroyed(o.transform);
-            }
+                toDestroy.Add(o);
         }
 
         static void MarkDestroyed(Transform t)
