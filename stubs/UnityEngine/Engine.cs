@@ -162,7 +162,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, Return, Space, Escape }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
