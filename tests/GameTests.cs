@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -55,6 +57,11 @@ public class GameTests
             Assert.NotEqual(kinds[i - 1], kinds[i]);
         Run("wait 1");
         Assert.DoesNotContain(first, Shapes());
+        ShapeSpawner spawner = Get<ShapeSpawner>("Spawner");
+        spawner.shapes = new[] { spawner.shapes[0], spawner.shapes[0] };
+        List<Shape> earlier = Shapes();
+        Assert.True(Task.Run(() => Run("wait 4")).Wait(10000));
+        Assert.Equal(new[] { spawner.shapes[0], spawner.shapes[0] }, Shapes().Except(earlier).Select(s => s.shapeInfo));
     }
 
     [Fact]
@@ -94,10 +101,12 @@ public class GameTests
         Assert.Equal(Shape.State.Placed, triangle.state);
         Assert.Null(Find("Rotate"));
         Shape square = Drag("Square", 0, 1);
-        Run("click Drop");
+        Run("click Rotate", "click Drop");
         Assert.Equal(Shape.State.Drop, square.state);
         Assert.Null(Grid()[1, 1]);
         Assert.Same(triangle, Grid()[1, 0]);
+        Run("wait 1");
+        Assert.True(square.transform.position.y < -2);
     }
 
     [Fact]
@@ -120,6 +129,11 @@ public class GameTests
         Assert.All(Grid().Cast<Shape>(), Assert.Null);
         Assert.NotSame(house, target.selectedComplexShape);
         Assert.Equal("Rectangle", Get<SpriteRenderer>("PreviewShape_(1, 1)").sprite.name);
+        ComplexShapeInfo bar = target.selectedComplexShape;
+        target.complexShapes = new[] { bar, bar };
+        Assert.True(Task.Run(BuildTarget).Wait(10000));
+        Assert.Equal(2, Get<ScoreScript>("Score").GetScore());
+        Assert.Same(bar, target.selectedComplexShape);
     }
 
     [Fact]

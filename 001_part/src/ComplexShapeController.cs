@@ -61,8 +61,8 @@ public class ComplexShapeController : MonoBehaviour
     {
         Debug.Log("NEW SHAPE");
         selectedComplexShape = complexShapes[Random.Range(0, complexShapes.Length)];
-        // Rerolls so the same figure never comes twice in a row, unless only one exists.
-        while(complexShapes.Length > 1 && p_csi == selectedComplexShape)
+        // Rerolls so the same figure never comes twice in a row, unless no other exists.
+        while(System.Array.Exists(complexShapes, other => other != p_csi) && p_csi == selectedComplexShape)
         {
             selectedComplexShape = complexShapes[Random.Range(0, complexShapes.Length)];
         }

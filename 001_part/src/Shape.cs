@@ -82,7 +82,7 @@ public class Shape : MonoBehaviour
             case State.Drop:
                 velocity += gravity * Time.fixedDeltaTime;
                 // Velocity counts as distance per physics step, not per second.
-                transform.Translate(velocity);
+                transform.Translate(velocity, Space.World);
                 break;
         }
     }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns a random shape every timeBetweenShapes seconds, never the same ShapeInfo twice in a row.
+/// Spawns a random shape every timeBetweenShapes seconds, never the same ShapeInfo twice in a row
+/// while shapes holds another.
 /// </summary>
 public class ShapeSpawner : MonoBehaviour
 {
@@ -35,8 +36,7 @@ public class ShapeSpawner : MonoBehaviour
         s.speed = 1.9f;
         
         s.shapeInfo = shapes[Random.Range(0, shapes.Length)];
-        // Loops forever if shapes has several entries that all point to the same asset.
-        while(shapes.Length > 1 && p_Spawn == s.shapeInfo)
+        while(System.Array.Exists(shapes, other => other != p_Spawn) && p_Spawn == s.shapeInfo)
         {
             s.shapeInfo = shapes[Random.Range(0, shapes.Length)];
         }

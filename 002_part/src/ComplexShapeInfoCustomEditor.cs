@@ -27,6 +27,8 @@ public class ComplexShapeInfoCustomEditor : Editor
     public override void OnInspectorGUI()
     {
 		serializedObject.Update();
+        // Recorded before the fields change, so undo brings back the state before this edit.
+        Undo.RecordObject(script, "save");
 
         for (int y = 0; y < 3; y++)
         {
@@ -119,11 +121,9 @@ public class ComplexShapeInfoCustomEditor : Editor
             EditorGUILayout.EndHorizontal();
         }
 
-        // Any edit in the grids is recorded for undo, marked dirty and written to disk
-        // immediately.
+        // Any edit in the grids is marked dirty and written to disk immediately.
         if (GUI.changed)
         {
-            Undo.RecordObject(script, "save");
             EditorUtility.SetDirty(script);
             AssetDatabase.SaveAssets();
             AssetDatabase.Refresh();

@@ -147,6 +147,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         Transform parentTransform;
@@ -201,9 +203,9 @@ namespace UnityEngine
             }
         }
 
-        public void Translate(Vector3 translation)
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
-            position += rotation * translation;
+            position += relativeTo == Space.Self ? rotation * translation : translation;
         }
     }
 
