@@ -28,8 +28,8 @@ public class BuilderGrid : MonoBehaviour
         for(int i = 0; i < gridWidth * gridHeight; i++)
         {
             GameObject square = new GameObject();
-            // ShapeDrag.DoStuff parses the second and third space-separated parts of this name as
-            // x and y, so the format must stay "GridSquare x y".
+            // ShapeDrag.SnapToGridSquare parses the second and third space-separated parts of this
+            // name as x and y, so the format must stay "GridSquare x y".
             square.name = "GridSquare " + (i % gridWidth) + " " + Mathf.FloorToInt(i / gridWidth);
             square.transform.parent = transform;
             square.transform.localPosition = new Vector3((i % gridWidth) * gridSquareWidth, -Mathf.FloorToInt(i / gridWidth) * gridSquareHeight);

@@ -89,7 +89,7 @@ public class ShapeDrag : MonoBehaviour
                             onBox = true;
                             // Every overlapping Grid collider is tried. After the first success
                             // the same shape could also be offered to a second cell.
-                            DoStuff(cols[i]);
+                            SnapToGridSquare(cols[i]);
                         }
                     }
                 }
@@ -101,7 +101,7 @@ public class ShapeDrag : MonoBehaviour
         }
     }
 
-    void DoStuff(Collider2D c)
+    void SnapToGridSquare(Collider2D c)
     {
         // Reads cell x and y from the "GridSquare x y" name set up by BuilderGrid.
         Vector2Int pos = new Vector2Int(int.Parse(c.name.Split(' ')[1]), int.Parse(c.name.Split(' ')[2]));
