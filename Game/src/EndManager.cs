@@ -36,11 +36,11 @@ public class EndManager : MonoBehaviour
 
     }
 
-    public void LoadLevel(string some)
+    public void LoadLevel(string sceneName)
     {
         loading.SetActive(true);
 
-        SceneManager.LoadScene(some);
+        SceneManager.LoadScene(sceneName);
     }
 
 

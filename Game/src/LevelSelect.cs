@@ -23,11 +23,11 @@ public class LevelSelect : MonoBehaviour
     }
 
 
-    public void LoadLevel(string some)
+    public void LoadLevel(string sceneName)
     {
         loading.SetActive(true);
        
-        SceneManager.LoadScene(some);
+        SceneManager.LoadScene(sceneName);
     }
 
     public void Back()

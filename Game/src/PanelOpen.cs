@@ -76,8 +76,8 @@ public class PanelOpen : MonoBehaviour
         GamePaused = false;
     }
 
-    public void LoadMenu(string some)
+    public void LoadMenu(string sceneName)
     {
-        SceneManager.LoadScene(some);
+        SceneManager.LoadScene(sceneName);
     }
 }

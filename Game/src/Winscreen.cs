@@ -36,10 +36,10 @@ public class Winscreen : MonoBehaviour
 
     }
 
-    public void LoadMenu(string some)
+    public void LoadMenu(string sceneName)
     {
         loading.SetActive(true);
 
-        SceneManager.LoadScene(some);
+        SceneManager.LoadScene(sceneName);
     }
 }
