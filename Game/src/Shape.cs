@@ -103,8 +103,7 @@ public class Shape : MonoBehaviour
         d %= 4;
         if (d < 0)
             d += 4;
-        Direction dirNew = (Direction)d;
-        ChangeDirection(dirNew);
+        ChangeDirection((Direction)d);
     }
 
     public void RotateCounterClockwise()
@@ -112,8 +111,7 @@ public class Shape : MonoBehaviour
         int d = (int)direction;
         d++;
         d %= 4;
-        Direction dirNew = (Direction)d;
-        ChangeDirection(dirNew);
+        ChangeDirection((Direction)d);
     }
 
     /// <summary>
